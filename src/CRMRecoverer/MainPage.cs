@@ -103,8 +103,9 @@ namespace CRMRecoverer
         /// Fetches one page of audit entries and appends the deleted-record rows to the grid. When
         /// _nextBtnClick is false the query starts from page one with no cookie; otherwise it asks
         /// for the page after _pageNumber using the stored cookie. It does nothing once
-        /// _moreRecords is false, so callers loop on _moreRecords to stop. Errors are shown and
-        /// recorded in _isError rather than thrown.
+        /// _moreRecords is false, so callers loop on _moreRecords to stop. Errors are shown,
+        /// recorded in _isError and end the paging rather than thrown, so a failing service does
+        /// not keep those loops asking for further pages.
         /// </summary>
         private void GetAudits(QueryExpression query, string selctedEntity, List<string> dates, bool fromPageLoad)
         {
@@ -173,16 +174,19 @@ namespace CRMRecoverer
             catch (FaultException<OrganizationServiceFault> ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleOrganizationServiceFault(ex);
             }
             catch (TimeoutException ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleTimeoutException(ex);
             }
             catch (Exception ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleException(ex);
             }
         }
