@@ -26,7 +26,10 @@ namespace CRMRecoverer.Stubs
                 }
             }
             Application.EnableVisualStyles();
-            Application.Run(new MainPage(SeededService(), new ProgressBar()));
+            // As the sign-in does, MainPage is shown and the message loop is not tied to it, so a
+            // Sign Out leaves the new Login open.
+            new MainPage(SeededService(), new ProgressBar()).Show();
+            Application.Run();
         }
 
         private static OrganizationServiceStub SeededService()
