@@ -150,19 +150,18 @@ namespace CRMRecoverer
             }
             else
             {
-                // The input panel is locked while discovery runs. Each catch branch below that
-                // unlocks it also disables the organization list again, so only one of the two
-                // panels is usable at a time.
+                // The input panel is locked while discovery runs. Each catch branch below unlocks
+                // it and disables the organization list again, so only one of the two panels is
+                // usable at a time.
                 panelSubmit.Enabled = false;
                 try
                 {
                     Uri discoUrl = GetDiscoveryServiceUri();
                     ClientCredentials userCredentials = new ClientCredentials();
-                    // Blanks are stripped from user name and password for discovery, but the
-                    // sign-in step sends the raw text, so the two calls can differ when the input
-                    // holds spaces.
+                    // Blanks are stripped from the user name for discovery; the password is sent as
+                    // typed, as the sign-in step sends it.
                     userCredentials.UserName.UserName = txtUserName.Text.ExceptBlanks();
-                    userCredentials.UserName.Password = txtPWD.Text.ExceptBlanks();
+                    userCredentials.UserName.Password = txtPWD.Text;
                     DiscoveryServiceProxy discoveryProxy;
                     switch (_crmSetup)
                     {
@@ -216,9 +215,17 @@ namespace CRMRecoverer
 
                 }
                 catch (FaultException<DiscoveryServiceFault> ex)
-                { HandleDiscoveryServiceFault(ex); }
+                {
+                    HandleDiscoveryServiceFault(ex);
+                    panelSubmit.Enabled = true;
+                    panelOrgList.Enabled = false;
+                }
                 catch (TimeoutException ex)
-                { HandleTimeoutException(ex); }
+                {
+                    HandleTimeoutException(ex);
+                    panelSubmit.Enabled = true;
+                    panelOrgList.Enabled = false;
+                }
                 catch (Exception ex)
                 {
                     // These cases are told apart by matching the exception message text. Each
@@ -304,9 +311,8 @@ namespace CRMRecoverer
                     IServiceConfiguration<IOrganizationService> serviceConfiguration =
                         ServiceConfigurationFactory.CreateConfiguration<IOrganizationService>(organizationUri);
                    
-                    // Device credentials are loaded for every setup here, not only for online as
-                    // in discovery.
-                    ClientCredentials deviceCredentials = GetDeviceCredentials();
+                    // Device credentials are loaded for the online setup only, as in discovery.
+                    ClientCredentials deviceCredentials = _crmSetup == 1 ? GetDeviceCredentials() : null;
                     ClientCredentials userCredentials = new ClientCredentials();
                     userCredentials.UserName.UserName = txtUserName.Text;
                     userCredentials.UserName.Password = txtPWD.Text;
