@@ -60,7 +60,7 @@ namespace CRMRecoverer
             try
             {
                 CallActivateSearch callActivateSearch = ActivateSearch;
-                callActivateSearch.BeginInvoke(null, null);
+                BeginInvoke(callActivateSearch);
                 var checkBoxColumn = new DataGridViewCheckBoxColumn();
                 GVaudit.Columns.Add(checkBoxColumn);
                 GVaudit.Columns.Add("CreatedOn", @"Created On");
@@ -1171,8 +1171,8 @@ namespace CRMRecoverer
             }
         }
         /// <summary>
-        /// Builds the entity list for both combos from every audit entry with action value 3. It
-        /// runs through BeginInvoke at load, so the first grid page does not wait for it.
+        /// Builds the entity list for both combos from every audit entry with action value 3. It is
+        /// posted to the form's thread at load, so it runs after the first grid page is loaded.
         /// </summary>
         private void ActivateSearch()
         {

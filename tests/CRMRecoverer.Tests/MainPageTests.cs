@@ -11,14 +11,6 @@ namespace CRMRecoverer.Tests
 {
     public class MainPageTests : IDisposable
     {
-        public MainPageTests()
-        {
-            // MainPage shows some errors from a pool thread. Under Mono that thread would keep the
-            // window's synchronization context, and the web requests of later tests that resume
-            // on it would wait for ever.
-            WindowsFormsSynchronizationContext.AutoInstall = false;
-        }
-
         public void Dispose()
         {
             Ui.CloseAll();
@@ -74,8 +66,10 @@ namespace CRMRecoverer.Tests
 
             Assert.Equal(new[] { "There are no Audit Records for deletion found" }, Ui.Messages(page.Show));
             Assert.Equal(0, Grid(page).Rows.Count);
-            // The entity list finds no deletion either, and shows that as an error of its own.
+            // The entity list finds no deletion either, and shows that as an error of its own, on
+            // the window's thread.
             Assert.True(Ui.WaitFor(() => Ui.Open<ErrorWindow>().Any()));
+            Assert.False(Ui.Open<ErrorWindow>().Single().InvokeRequired);
             Ui.Open<ErrorWindow>().Single().Dispose();
         }
 
