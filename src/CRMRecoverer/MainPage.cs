@@ -194,7 +194,8 @@ namespace CRMRecoverer
         /// <summary>
         /// Turns one page of audit entries into grid rows. Each entry costs one
         /// RetrieveAuditDetails call, plus one change-history call when a row is a candidate. A
-        /// page of 10 entries may therefore add anywhere from 0 to 10 rows.
+        /// page of 10 entries may therefore add anywhere from 0 to 10 rows. An error ends the
+        /// paging, as a failed page fetch in GetAudits does.
         /// </summary>
         private void InsertDataInGrid(string selctedEntity, List<string> dates, EntityCollection audits, bool fromPageLoad)
         {
@@ -357,16 +358,19 @@ namespace CRMRecoverer
             catch (FaultException<OrganizationServiceFault> ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleOrganizationServiceFault(ex);
             }
             catch (TimeoutException ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleTimeoutException(ex);
             }
             catch (Exception ex)
             {
                 _isError = true;
+                _moreRecords = false;
                 HandleException(ex);
             }
         }

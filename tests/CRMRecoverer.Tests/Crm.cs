@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using System.Windows.Forms;
 using CRMRecoverer.Stubs;
+using Microsoft.Crm.Sdk.Messages;
 using Microsoft.Xrm.Sdk;
 using Microsoft.Xrm.Sdk.Query;
 
@@ -14,6 +15,9 @@ namespace CRMRecoverer.Tests
 
         /// <summary>How many of the next audit queries fail with a service fault.</summary>
         public int FaultsLeft;
+
+        /// <summary>How many of the next audit detail requests fail with a service fault.</summary>
+        public int DetailFaultsLeft;
 
         public Entity Deleted(string entity, string attribute, string value, int daysAgo = 0, int? state = 0)
         {
@@ -57,15 +61,25 @@ namespace CRMRecoverer.Tests
 
         public EntityCollection RetrieveMultiple(QueryBase query)
         {
-            if (FaultsLeft > 0 && ((QueryExpression)query).EntityName == "audit")
-            {
-                FaultsLeft--;
-                throw new FaultException<OrganizationServiceFault>(new OrganizationServiceFault { Message = "Service unavailable" }, "Service unavailable");
-            }
+            Fail(ref FaultsLeft, ((QueryExpression)query).EntityName == "audit");
             return Service.RetrieveMultiple(query);
         }
 
-        public OrganizationResponse Execute(OrganizationRequest request) { return Service.Execute(request); }
+        public OrganizationResponse Execute(OrganizationRequest request)
+        {
+            Fail(ref DetailFaultsLeft, request is RetrieveAuditDetailsRequest);
+            return Service.Execute(request);
+        }
+
+        private static void Fail(ref int faultsLeft, bool applies)
+        {
+            if (faultsLeft > 0 && applies)
+            {
+                faultsLeft--;
+                throw new FaultException<OrganizationServiceFault>(new OrganizationServiceFault { Message = "Service unavailable" }, "Service unavailable");
+            }
+        }
+
         public Guid Create(Entity entity) { return Service.Create(entity); }
         public void Delete(string entityName, Guid id) { Service.Delete(entityName, id); }
         public Entity Retrieve(string entityName, Guid id, ColumnSet columnSet) { return Service.Retrieve(entityName, id, columnSet); }

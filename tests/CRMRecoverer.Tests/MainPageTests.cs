@@ -235,6 +235,13 @@ namespace CRMRecoverer.Tests
             crm.FaultsLeft = 0;
             Ui.Click(page, "btnSingleSearch");
             Assert.Equal(10, Details(page).Count);
+
+            // A page whose entries can't be read ends the paging too.
+            error.Dispose();
+            crm.DetailFaultsLeft = 100;
+            Assert.Equal(new[] { "There are no matching records with given search criteria" },
+                Ui.Messages(() => Ui.Click(page, "btnSingleSearch")));
+            Assert.Single(Ui.Open<ErrorWindow>());
         }
     }
 }
