@@ -798,8 +798,8 @@ namespace CRMRecoverer
                     
                     }
                 }
-                // _dateChanged is cleared after the search, so later loads without a new search
-                // apply no date filter.
+                // _dateChanged is cleared after the search, so the reloads after a recovery or
+                // "show all" apply no date filter; the next set takes it again from the inputs.
                 _dateChanged = false;
                 progressBarGrid.Visible = false;
                 if (GVaudit.Rows.Count == 0)
@@ -1319,6 +1319,10 @@ namespace CRMRecoverer
 
                     }
                 }
+                else if (txtDateFrom.Text != string.Empty || txtDateTo.Text != string.Empty)
+                    dts.Add(DateTime.Parse(txtDateFrom.Text != string.Empty ? txtDateFrom.Text : txtDateTo.Text).ToShortDateString());
+                // As in the searches, the date filter applies while a date is given.
+                _dateChanged = SingleDate.Text != string.Empty || dts.Any();
                 // When both combos have an entity selected, the range tab's combo wins because it
                 // is read last.
                 var selectEnt = DefaultValueCB;
@@ -1348,6 +1352,7 @@ namespace CRMRecoverer
                     // into the constructor rather than the grid's own bar.
                     GetAudits(query, selectEnt, dts, true);
                 }
+                _dateChanged = false;
                 // Reaching the end of the log clears the search inputs, hides the link and tells
                 // the user no pages remain.
                 if (!_moreRecords)

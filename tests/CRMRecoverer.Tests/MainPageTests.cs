@@ -139,7 +139,8 @@ namespace CRMRecoverer.Tests
         [Fact]
         public void NextSetPagesToTheEndAndFirstSetStartsAgain()
         {
-            MainPage page = Crm.TwelveDeletions().Open();
+            Crm crm = Crm.TwelveDeletions();
+            MainPage page = crm.Open();
 
             Assert.Equal(new[] { "No more records are there" }, Ui.Messages(() => Ui.ClickLink(page, "lbNextRecords")));
             Assert.Equal(new[] { "Name : Account 2", "Name : Account 1" }, Details(page));
@@ -149,6 +150,13 @@ namespace CRMRecoverer.Tests
             Assert.Equal(10, Details(page).Count);
             Assert.Equal("Full Name : Nancy Davolio", Details(page)[0]);
             Assert.True(Ui.Find<LinkLabel>(page, "lbNextRecords").Visible);
+
+            // The next set keeps the searched day.
+            crm.Deleted("task", "subject", "Call back", daysAgo: 1);
+            Pick(page, "SingleCalendar1", 0);
+            Ui.Click(page, "btnSingleSearch");
+            Assert.Equal(new[] { "No more records are there" }, Ui.Messages(() => Ui.ClickLink(page, "lbNextRecords")));
+            Assert.Equal(new[] { "Name : Account 2", "Name : Account 1" }, Details(page));
         }
 
         [Fact]
