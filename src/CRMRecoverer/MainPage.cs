@@ -121,8 +121,7 @@ namespace CRMRecoverer
                         if (!_nextBtnClick)
                         {
                             // The first page is requested with no cookie. Its cookie is kept both
-                            // as the running cookie and as _firstCookie for later searches that
-                            // restart from page one.
+                            // as the running cookie and as _firstCookie.
                             query.PageInfo.PagingCookie = null; 
                             audits = _OrgService.RetrieveMultiple(query);
                             _cookie = audits.PagingCookie;
@@ -153,9 +152,9 @@ namespace CRMRecoverer
                         {
                             query.PageInfo.PagingCookie = null;
                             audits = _OrgService.RetrieveMultiple(query);
-                            // A search restarted from page one reuses the cookie saved from the
-                            // first page at form load, not the cookie of this response.
-                            _cookie = _firstCookie;
+                            // A search restarted from page one pages on with the cookie of
+                            // this response.
+                            _cookie = audits.PagingCookie;
                             _moreRecords = audits.MoreRecords;
                             InsertDataInGrid(selctedEntity, dates, audits, false);
                         }
@@ -673,6 +672,7 @@ namespace CRMRecoverer
                         query.PageInfo.Count = _fetchCount; // How many records are fetched in one time.
                         query.PageInfo.PageNumber = _pageNumber; // Page Number of the records to be retrieved.
                         _noRecordFound = false;
+                        _isError = false;
                         GetAudits(query, DefaultValueCB, null, false);
 
                         if (_moreRecords)
@@ -863,6 +863,7 @@ namespace CRMRecoverer
                 else
                     _dateChanged = true;
                 progressBarGrid.Visible = true;
+                _noRecordFound = false;
                 string selectedEnt = cbEntityDouble.SelectedItem.ToString().ToLower();
                
                 if (txtDateFrom.Text != string.Empty && txtDateTo.Text != string.Empty)
@@ -1135,6 +1136,7 @@ namespace CRMRecoverer
                 query.PageInfo.Count = _fetchCount; // How many records are fetched in one time.
                 query.PageInfo.PageNumber = _pageNumber; // Page Number of the records to be retrieved.
                 _noRecordFound = false;
+                _isError = false;
                 GetAudits(query, DefaultValueCB, null, false);
                 if (_moreRecords)
                 {
