@@ -47,7 +47,6 @@ namespace CRMRecoverer
         private int _fetchCount = 10;
         private int _pageNumber = 1;
         private bool _moreRecords = true;
-        private string _firstCookie = null;
         #endregion
         public MainPage(IOrganizationService orgService, ProgressBar progress)
         {
@@ -120,12 +119,11 @@ namespace CRMRecoverer
                         EntityCollection audits;
                         if (!_nextBtnClick)
                         {
-                            // The first page is requested with no cookie. Its cookie is kept both
-                            // as the running cookie and as _firstCookie.
+                            // The first page is requested with no cookie. Its cookie is kept as
+                            // the running cookie.
                             query.PageInfo.PagingCookie = null; 
                             audits = _OrgService.RetrieveMultiple(query);
                             _cookie = audits.PagingCookie;
-                            _firstCookie = audits.PagingCookie;
                             _moreRecords = audits.MoreRecords;
                             InsertDataInGrid(selctedEntity, dates, audits, true);
                         }
